@@ -213,6 +213,28 @@ namespace Ixronor.Domains.Sdk.ManageDomain {
   [GeneratedCode("WsdlPlus", "1.0.0.0")]
   [Serializable]
   [XmlType(Namespace="http://domains.live.com/Service/ManageDomain/V1.0")]
+  public enum ManageDomain2AuthorizationType {
+    
+    PassportTicket,
+    
+    Certificate,
+  }
+
+  [GeneratedCode("WsdlPlus", "1.0.0.0")]
+  [Serializable]
+  [XmlType(Namespace="http://domains.live.com/Service/ManageDomain/V1.0")]
+  public enum MemberNameState {
+    
+    Available,
+    
+    ManagedMember,
+    
+    UnmanagedMember,
+  }
+
+  [GeneratedCode("WsdlPlus", "1.0.0.0")]
+  [Serializable]
+  [XmlType(Namespace="http://domains.live.com/Service/ManageDomain/V1.0")]
   [DebuggerStepThrough()]
   [DesignerCategory("code")]
   public class DomainInfo {
@@ -259,4 +281,16 @@ namespace Ixronor.Domains.Sdk.ManageDomain {
       System.Runtime.Serialization.SerializationInfo info,
       System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
   }  
+
+  [SerializableAttribute]
+  public class ServiceException : Exception {
+    public ServiceException(string message) : base(message) { }
+  }
+
+  [SerializableAttribute]
+  public class CsvParseException : Exception {
+    private readonly string input;
+    public CsvParseException(string message, string input) : base(message) { this.input = input; }
+    public string Input { get { return input; } }
+  }
 }

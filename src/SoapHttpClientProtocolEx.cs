@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Web.Services.Protocols;
+using System.Xml;
+
+namespace Ixronor.Domains.Sdk.ManageDomain
+{
+    /// <summary>
+    /// A SOAP client protocol that records each exchange: the HTTP request it builds, the SOAP XML
+    /// it sends, the HTTP response and the SOAP XML it receives, for a fault as for a result. Each
+    /// call starts a new record, so the members describe the last call.
+    /// </summary>
+    public class SoapHttpClientProtocolEx : SoapHttpClientProtocol
+    {
+        private MemoryStream requestCopy;
+        private HttpWebResponse lastHttpResponse;
+        private string soapResponseXml;
+
+        /// <summary>
+        /// Raised with every HttpWebRequest the proxy makes, before anything is sent.
+        /// </summary>
+        public event EventHandler<ModifyWebRequestEventArgs> ModifyWebRequest;
+
+        /// <summary>
+        /// The SOAP request XML of the last call, or null before it was written.
+        /// </summary>
+        public string soapRequestXml
+        {
+            get { return requestCopy == null ? null : Encoding.UTF8.GetString(requestCopy.ToArray()); }
+        }
+
+        /// <summary>
+        /// The SOAP response XML of the last call, or null when no answer was read.
+        /// </summary>
+        public string SoapResponseXml
+        {
+            get { return soapResponseXml; }
+        }
+
+        /// <summary>
+        /// The HTTP response of the last call, or null when none arrived.
+        /// </summary>
+        public HttpWebResponse LastHttpResponse
+        {
+            get { return lastHttpResponse; }
+        }
+
+        protected override WebRequest GetWebRequest(Uri uri)
+        {
+            requestCopy = null;
+            lastHttpResponse = null;
+            soapResponseXml = null;
+
+            WebRequest request = base.GetWebRequest(uri);
+            HttpWebRequest httpRequest = request as HttpWebRequest;
+            if (httpRequest != null && ModifyWebRequest != null)
+            {
+                ModifyWebRequest(this, new ModifyWebRequestEventArgs(httpRequest));
+            }
+            return request;
+        }
+
+        protected override WebResponse GetWebResponse(WebRequest request)
+        {
+            WebResponse response = base.GetWebResponse(request);
+            lastHttpResponse = response as HttpWebResponse;
+            return response;
+        }
+
+        protected override XmlWriter GetWriterForMessage(SoapClientMessage message, int bufferSize)
+        {
+            requestCopy = new MemoryStream();
+            Encoding encoding = RequestEncoding != null ? RequestEncoding : new UTF8Encoding(false);
+            return new XmlTextWriter(new RecordingStream(message.Stream, requestCopy), encoding);
+        }
+
+        protected override XmlReader GetReaderForMessage(SoapClientMessage message, int bufferSize)
+        {
+            MemoryStream copy = new MemoryStream();
+            message.Stream.CopyTo(copy);
+            copy.Position = 0;
+            soapResponseXml = new StreamReader(copy, Encoding.UTF8, true).ReadToEnd();
+
+            XmlTextReader reader = new XmlTextReader(new MemoryStream(copy.ToArray()));
+            reader.DtdProcessing = DtdProcessing.Prohibit;
+            return reader;
+        }
+
+        /// <summary>
+        /// Writes through to the request stream and keeps a copy of every byte written.
+        /// </summary>
+        private class RecordingStream : Stream
+        {
+            private readonly Stream target;
+            private readonly Stream copy;
+
+            public RecordingStream(Stream target, Stream copy)
+            {
+                this.target = target;
+                this.copy = copy;
+            }
+
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+                target.Write(buffer, offset, count);
+                copy.Write(buffer, offset, count);
+            }
+
+            public override void Flush() { target.Flush(); }
+            public override void Close() { target.Close(); base.Close(); }
+            public override bool CanRead { get { return false; } }
+            public override bool CanSeek { get { return false; } }
+            public override bool CanWrite { get { return true; } }
+            public override long Length { get { return copy.Length; } }
+            public override long Position { get { return copy.Length; } set { throw new NotSupportedException(); } }
+            public override int Read(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
+            public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+            public override void SetLength(long value) { throw new NotSupportedException(); }
+        }
+    }
+
+    /// <summary>
+    /// Argument of SoapHttpClientProtocolEx.ModifyWebRequest.
+    /// </summary>
+    public class ModifyWebRequestEventArgs : EventArgs
+    {
+        private readonly HttpWebRequest webRequest;
+
+        public ModifyWebRequestEventArgs(HttpWebRequest webRequest)
+        {
+            this.webRequest = webRequest;
+        }
+
+        public HttpWebRequest WebRequest
+        {
+            get { return webRequest; }
+        }
+    }
+}
