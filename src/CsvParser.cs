@@ -110,10 +110,8 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         #region Private Methods
 
         /// <summary>
-        /// The log name has day, month, year, minute and second but no hour. For example
-        /// "members.csv" at 14:05:09 on 3 March 2024 gives "members.csv_3-3-2024-5-9.log", so runs
-        /// an hour apart at the same minute and second get the same name. FileMode.Create then
-        /// overwrites the earlier log.
+        /// The log name has day, month, year, hour, minute and second. For example "members.csv"
+        /// at 14:05:09 on 3 March 2024 gives "members.csv_3-3-2024-14-5-9.log".
         /// </summary>
         private void ParseFileWorker()
         {
@@ -121,9 +119,9 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             //open the input stream and and create/open the log file
             FileInfo f = new FileInfo(filePath);
             ResultLogPath = Path.Combine(f.DirectoryName,
-                String.Format("{0}_{1}-{2}-{3}-{4}-{5}.log",
+                String.Format("{0}_{1}-{2}-{3}-{4}-{5}-{6}.log",
                 f.Name, DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year,
-                DateTime.Now.Minute, DateTime.Now.Second));
+                DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second));
 
             int rowsProcessed = 0;//total number of rows processed
             int rowsSkipped = 0;//total number of rows skipped
@@ -146,9 +144,9 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                     // Starts at 2 because the first line read is the header.
                     int lineNumber = 2;
                     String rowdata = einput.ReadLine();
-                    String[] header = CsvDataRow.ParseHeaderRow(rowdata);
-                    // An empty file makes rowdata null here, and an input with only a header row
-                    // skips the loop and logs zero totals.
+                    // An empty file, with no header line, and an input with only a header row both
+                    // skip the loop and log zero totals.
+                    String[] header = rowdata == null ? null : CsvDataRow.ParseHeaderRow(rowdata);
                     while (!einput.EndOfStream)
                     {
                         try
@@ -208,10 +206,8 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                             }
                             else
                             {
-                                // The message does not list ResetPassword, though that action is
-                                // accepted above.
                                 log.WriteLine(FormatLogEntry(
-                                    "skipping {0}; Invalid action '{1}' specified. Expecting 'Add', 'Update', 'Delete', 'ProvisionOffer' or 'DeprovisionOffer.",
+                                    "skipping {0}; Invalid action '{1}' specified. Expecting 'Add', 'Update', 'Delete', 'ProvisionOffer', 'DeprovisionOffer' or 'ResetPassword'.",
                                     GetCredentialProperty(row, "Membername"), row.Action));
                                 rowsSkipped++;
                             }
@@ -635,13 +631,12 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             String offers = GetCredentialProperty(row, "Offers");
             if (offers != null)
             {
-                // Splitting "A, ,B" gives "A", " " and "B"; the blank piece is not empty, so it is
-                // kept and trimmed to "". Only a piece that is empty before trimming, as in
-                // "A,,B", is dropped.
+                // Each piece is trimmed, and a piece left empty, as in "A, ,B" or "A,,B", is
+                // dropped.
                 String[] offerArray = offers.Split(',');
                 for (int i = 0; i < offerArray.Length; i++)
                 {
-                    if (!String.IsNullOrEmpty(offerArray[i]))
+                    if (!String.IsNullOrEmpty(offerArray[i].Trim()))
                     {
                         retVal.Add(offerArray[i].Trim());
                     }

@@ -549,9 +549,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                             // the length of that opening marker, so start points just past it.
                             int start = error2.IndexOf("&lt;ErrorMessage&gt;");
                             int last = error2.Length ;
-                            // A marker found at position 0 is not treated as found, and the whole
-                            // text is used instead.
-                            if (start > 0) { start = start + 20; last = error2.IndexOf("&lt;/ErrorMessage&gt;", start); }
+                            if (start >= 0) { start = start + 20; last = error2.IndexOf("&lt;/ErrorMessage&gt;", start); }
                             // If the closing marker is missing, IndexOf returns -1, which is less
                             // than start, so the "details unknown" text is used.
                             if (last > start && start != -1)
