@@ -44,6 +44,7 @@ namespace ManageDomain.Tests
 
             domains.SelectedIndex = 1;
             Assert.Equal("2 / 10", Count.Text);
+            Ui.Until(() => form.MemberMenu.Items[4].Tag is ContextMenuInfo, "the API discovery");
         }
 
         [Fact]

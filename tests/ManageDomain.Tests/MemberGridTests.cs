@@ -71,6 +71,17 @@ namespace ManageDomain.Tests
             return (ToolStripMenuItem)form.MemberMenu.Items[index];
         }
 
+        /// <summary>
+        /// Runs a bulk action of the menu and waits for its worker to finish.
+        /// </summary>
+        void Run(ToolStripItem item)
+        {
+            ProgressBar progress = form.Find<ProgressBar>("progressBar");
+            progress.Value = 0;
+            item.PerformClick();
+            Ui.Until(() => progress.Value == 100, item.Text);
+        }
+
         void ShowDomain(int index)
         {
             form.Find<ComboBox>("domains").SelectedIndex = index;
@@ -109,23 +120,27 @@ namespace ManageDomain.Tests
         public void EmailAccessIsBlockedThenAllowedForTheSelectedRows()
         {
             Select("alice", "carol");
-            Item(0).DropDownItems[1].PerformClick();
-            Ui.Until(() => check.GetMemberInfo("alice@contoso.example").IsBlockedMail && check.GetMemberInfo("carol@contoso.example").IsBlockedMail, "both blocked");
+            Run(Item(0).DropDownItems[1]);
+            Assert.True(check.GetMemberInfo("alice@contoso.example").IsBlockedMail);
+            Assert.True(check.GetMemberInfo("carol@contoso.example").IsBlockedMail);
             Assert.False(check.GetMemberInfo("dave@contoso.example").IsBlockedMail);
 
-            Item(0).DropDownItems[0].PerformClick();
-            Ui.Until(() => !check.GetMemberInfo("alice@contoso.example").IsBlockedMail && !check.GetMemberInfo("carol@contoso.example").IsBlockedMail, "both allowed");
+            Run(Item(0).DropDownItems[0]);
+            Assert.False(check.GetMemberInfo("alice@contoso.example").IsBlockedMail);
+            Assert.False(check.GetMemberInfo("carol@contoso.example").IsBlockedMail);
         }
 
         [Fact]
         public void OfferIsProvisionedDeprovisionedAndNotProvisionedTwice()
         {
             Select("bob", "dave");
-            Item(3).PerformClick();
-            Ui.Until(() => check.MemberHasSubscription("bob@contoso.example", "MailPlus") && check.MemberHasSubscription("dave@contoso.example", "MailPlus"), "both provisioned");
+            Run(Item(3));
+            Assert.True(check.MemberHasSubscription("bob@contoso.example", "MailPlus"));
+            Assert.True(check.MemberHasSubscription("dave@contoso.example", "MailPlus"));
 
-            Item(4).PerformClick();
-            Ui.Until(() => !check.MemberHasSubscription("bob@contoso.example", "MailPlus") && !check.MemberHasSubscription("dave@contoso.example", "MailPlus"), "both deprovisioned");
+            Run(Item(4));
+            Assert.False(check.MemberHasSubscription("bob@contoso.example", "MailPlus"));
+            Assert.False(check.MemberHasSubscription("dave@contoso.example", "MailPlus"));
 
             DataGridViewRow alice = Select("alice");
             Item(3).PerformClick();
@@ -250,9 +265,12 @@ namespace ManageDomain.Tests
             {
                 faulting.AuthorizationType = ManageDomain2AuthorizationType.Certificate;
                 DataGridViewRow alice = Select("alice");
-                new WorkerThread(form, faulting, StandIn.Domain).BulkUserAction(Grid, BulkAction.ProvisionOffer, true, "MailPlus");
+                WorkerThread worker = new WorkerThread(form, faulting, StandIn.Domain);
+                bool failed = false;
+                worker.ThreadException += (sender, e) => failed = true;
+                worker.BulkUserAction(Grid, BulkAction.ProvisionOffer, true, "MailPlus");
 
-                Ui.Until(() => alice.ErrorText.Length > 0, "the row's error");
+                Ui.Until(() => failed, "the failure");
                 Assert.Equal("Error in Provisioning Offer [MailPlus] for user alice@contoso.example: Reason: \r\n" +
                     "Subscription Services Error: Quota reached", alice.ErrorText);
             }
