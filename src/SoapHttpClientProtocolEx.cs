@@ -83,7 +83,8 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             copy.Position = 0;
             soapResponseXml = new StreamReader(copy, Encoding.UTF8, true).ReadToEnd();
 
-            XmlTextReader reader = new XmlTextReader(new MemoryStream(copy.ToArray()));
+            copy.Position = 0;
+            XmlTextReader reader = new XmlTextReader(copy);
             reader.DtdProcessing = DtdProcessing.Prohibit;
             return reader;
         }

@@ -47,12 +47,9 @@ namespace ManageDomainStub
     public class Member
     {
         public string Name;
-        public string Password;
-        public bool MustChangePassword;
         public bool BlockedMail;
         public string NetId;
         public List<string> Offers = new List<string>();
-        public Dictionary<string, string> Properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     }
 
     public class Domain
@@ -320,22 +317,6 @@ namespace ManageDomainStub
         {
             return XmlConvert.ToInt32(Text(name) ?? "0");
         }
-
-        public List<KeyValuePair<string, string>> Properties(string name)
-        {
-            List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
-            XmlElement element = request[name, Ns];
-            if (element != null)
-            {
-                foreach (XmlElement property in element.ChildNodes.OfType<XmlElement>())
-                {
-                    XmlElement key = property["Name", Ns];
-                    XmlElement value = property["Value", Ns];
-                    list.Add(new KeyValuePair<string, string>(key == null ? "" : key.InnerText, value == null ? "" : value.InnerText));
-                }
-            }
-            return list;
-        }
     }
 
     /// <summary>
@@ -478,7 +459,7 @@ namespace ManageDomainStub
                 switch (call.Operation)
                 {
                     case "CreateMemberWithProperties":
-                        return Create(domain, name, call);
+                        return Create(domain, name);
                     case "GetMemberNameState":
                         return domain.Members.ContainsKey(name ?? "") ? "ManagedMember"
                             : domain.Unmanaged.Contains(name ?? "") ? "UnmanagedMember" : "Available";
@@ -512,18 +493,10 @@ namespace ManageDomainStub
                 Member member = MemberOf(domain, name);
                 switch (call.Operation)
                 {
+                    // Member passwords and profile properties are not kept: nothing the
+                    // client calls reads them back.
                     case "SetMemberProperties":
-                        foreach (KeyValuePair<string, string> property in call.Properties("properties"))
-                        {
-                            if (property.Value.Length == 0)
-                                member.Properties.Remove(property.Key);
-                            else
-                                member.Properties[property.Key] = property.Value;
-                        }
-                        return null;
                     case "ResetMemberPassword":
-                        member.Password = call.Text("password");
-                        member.MustChangePassword = call.Bool("resetPassword");
                         return null;
                     case "SetMemberEmailAccess":
                         member.BlockedMail = !call.Bool("value");
@@ -659,7 +632,7 @@ namespace ManageDomainStub
             member.Offers.RemoveAll(x => string.Equals(x, offer, StringComparison.OrdinalIgnoreCase));
         }
 
-        object Create(Domain domain, string name, Call call)
+        object Create(Domain domain, string name)
         {
             if (domain.Members.ContainsKey(name) || domain.Unmanaged.Contains(name))
             {
@@ -670,12 +643,6 @@ namespace ManageDomainStub
                 throw new Fault(2005, "MaxMembershipLimit", "The domain has reached its maximum number of members.");
             }
             Member member = NewMember(name);
-            member.Password = call.Text("password");
-            member.MustChangePassword = call.Bool("resetPassword");
-            foreach (KeyValuePair<string, string> property in call.Properties("properties"))
-            {
-                member.Properties[property.Key] = property.Value;
-            }
             domain.Members.Add(name, member);
             return member.NetId;
         }

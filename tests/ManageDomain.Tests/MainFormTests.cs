@@ -123,10 +123,7 @@ namespace ManageDomain.Tests
         [Fact]
         public void DebugTraceShowsEachSoapExchange()
         {
-            Ui.Raise(form.Find<LinkLabel>("debugTrace"), "OnLinkClicked",
-                new LinkLabelLinkClickedEventArgs(form.Find<LinkLabel>("debugTrace").Links[0]));
-            Form trace = Application.OpenForms.Cast<Form>().Single(f => f is DebugForm && f.Visible);
-            Assert.True(trace.Visible);
+            Form trace = form.ShowDebugTrace();
 
             form.SignIn();
 

@@ -218,8 +218,7 @@ namespace ManageDomain.Tests
         [Fact]
         public void ResetPasswordSendsTheTypedPasswordAndChoice()
         {
-            LinkLabel debugTrace = form.Find<LinkLabel>("debugTrace");
-            Ui.Raise(debugTrace, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(debugTrace.Links[0]));
+            Form trace = form.ShowDebugTrace();
             Select("dave");
 
             Ui.Modal("resetPasswordPrompt", prompt =>
@@ -229,7 +228,6 @@ namespace ManageDomain.Tests
                 ((Button)prompt.AcceptButton).PerformClick();
             }, () => Item(1).PerformClick());
 
-            Form trace = Application.OpenForms.Cast<Form>().Single(f => f is DebugForm && f.Visible);
             Assert.Contains("<ResetMemberPassword xmlns=\"http://domains.live.com/Service/ManageDomain/V1.0\">" +
                 "<memberNameIn>dave@contoso.example</memberNameIn><password>Dave#New1</password><resetPassword>true</resetPassword>",
                 Ui.Find<RichTextBox>(trace, "output").Text);

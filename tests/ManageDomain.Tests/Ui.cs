@@ -126,6 +126,16 @@ namespace ManageDomain.Tests
             get { return Find<DataGridView>("members").ContextMenuStrip; }
         }
 
+        /// <summary>
+        /// Clicks the Debug Trace link and gives the trace window it shows.
+        /// </summary>
+        public Form ShowDebugTrace()
+        {
+            LinkLabel debugTrace = Find<LinkLabel>("debugTrace");
+            Ui.Raise(debugTrace, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(debugTrace.Links[0]));
+            return Application.OpenForms.Cast<Form>().Single(f => f is DebugForm && f.Visible);
+        }
+
         public void SignIn(string membername, string password)
         {
             Find<TextBox>("membername").Text = membername;
