@@ -311,6 +311,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             this.members.RowHeadersWidth = 24;
             this.members.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.members.TabIndex = 0;
+            this.members.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.members_CellMouseDown);
             // 
             // membernameColumn
             // 
@@ -331,6 +332,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             this.properties});
             this.memberMenu.Name = "memberMenu";
             this.memberMenu.Size = new System.Drawing.Size(170, 148);
+            this.memberMenu.Opening += new System.ComponentModel.CancelEventHandler(this.memberMenu_Opening);
             // 
             // emailAccess
             // 

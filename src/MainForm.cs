@@ -20,6 +20,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         private string[] offersToCheck = (ConfigurationManager.AppSettings["OffersToCheck"] ?? string.Empty)
             .Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         private List<MemberPage> pages = new List<MemberPage>();
+        private DataGridViewRow[] rightClickedSelection;
 
         public MainForm()
             : this(ConfigurationManager.AppSettings["ManageDomainServiceUrl"])
@@ -284,6 +285,31 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         private void deprovisionOffer_Click(object sender, EventArgs e)
         {
             NewWorker().BulkUserAction(members, BulkAction.DeprovisionOffer, false, offer);
+        }
+
+        private void members_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            // Under Mono a right click selects the clicked row alone before the menu opens, yet
+            // every item of the menu works on the whole selection: it is kept for the menu when
+            // the clicked row was part of it.
+            rightClickedSelection = null;
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0 && members.Rows[e.RowIndex].Selected)
+            {
+                rightClickedSelection = new DataGridViewRow[members.SelectedRows.Count];
+                members.SelectedRows.CopyTo(rightClickedSelection, 0);
+            }
+        }
+
+        private void memberMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (rightClickedSelection != null)
+            {
+                foreach (DataGridViewRow row in rightClickedSelection)
+                {
+                    row.Selected = true;
+                }
+                rightClickedSelection = null;
+            }
         }
 
         private void deleteMembers_Click(object sender, EventArgs e)

@@ -167,6 +167,23 @@ namespace ManageDomain.Tests
         }
 
         [Fact]
+        public void RightClickOnASelectedRowKeepsTheSelectionForTheMenu()
+        {
+            DataGridViewRow carol = Select("carol", "bob", "dave");
+            Rectangle cell = Grid.GetCellDisplayRectangle(0, carol.Index, false);
+            Point point = new Point(cell.X + 5, cell.Y + 5);
+            Ui.Raise(Grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0));
+            Ui.Raise(Grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0));
+            form.MemberMenu.Show(Grid, point);
+
+            Run(Item(3));
+            form.MemberMenu.Close();
+            Assert.True(check.MemberHasSubscription("bob@contoso.example", "MailPlus"));
+            Assert.True(check.MemberHasSubscription("carol@contoso.example", "MailPlus"));
+            Assert.True(check.MemberHasSubscription("dave@contoso.example", "MailPlus"));
+        }
+
+        [Fact]
         public void DiscoveryDisablesWhatTheDomainRefuses()
         {
             Assert.True(Item(0).Enabled && Item(1).Enabled && Item(3).Enabled && Item(4).Enabled);
