@@ -510,6 +510,7 @@ namespace ManageDomainStub
                         return member.NetId;
                     case "RenameMember":
                         string newName = call.Text("memberNameNewIn");
+                        Named(newName);
                         Domain target = DomainOf(admin, DomainPart(newName), call.Operation);
                         if (target.Members.ContainsKey(newName) || target.Unmanaged.Contains(newName))
                         {
@@ -577,6 +578,14 @@ namespace ManageDomainStub
             return domain;
         }
 
+        static void Named(string membername)
+        {
+            if (membername != null && membername.LastIndexOf('@') == 0)
+            {
+                throw new Fault(2010, "InvalidMemberName", string.Format("The membername '{0}' has no name before the '@'.", membername));
+            }
+        }
+
         static void Offer(Domain domain, string offer)
         {
             if (!domain.Offers.Contains(offer ?? "", StringComparer.OrdinalIgnoreCase))
@@ -634,6 +643,7 @@ namespace ManageDomainStub
 
         object Create(Domain domain, string name)
         {
+            Named(name);
             if (domain.Members.ContainsKey(name) || domain.Unmanaged.Contains(name))
             {
                 throw new Fault(2001, "ManagedMemberExists", string.Format("The membername {0} is already taken.", name));
