@@ -32,9 +32,9 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         private static char[] passwordChars = ConfigurationManager.AppSettings["PasswordCharacters"].ToCharArray();
         private static RandomNumberGenerator rng = RandomNumberGenerator.Create();
         /// <summary>
-        /// Filled as name=value lines are read, so a global property applies only to rows that come
-        /// after it in the file. A repeated name throws from Add and the line is counted as an
-        /// error.
+        /// Emptied when a file's import starts and filled as name=value lines are read, so a global
+        /// property applies only to rows that come after it in the same file. A repeated name throws
+        /// from Add and the line is counted as an error.
         /// </summary>
         private Dictionary<String, String> globalProps = new Dictionary<String, String>();
 
@@ -116,6 +116,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         private void ParseFileWorker()
         {
             StreamWriter log = null;
+            globalProps.Clear();
             //open the input stream and and create/open the log file
             FileInfo f = new FileInfo(filePath);
             ResultLogPath = Path.Combine(f.DirectoryName,
@@ -186,7 +187,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                             }
                             else if (row.Action.Equals("Update", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                UpdateMember(row, log, ref rowsWithErrors);
+                                UpdateMember(row, log, ref rowsSkipped, ref rowsWithErrors);
                             }
                             else if (row.Action.Equals("Delete", StringComparison.InvariantCultureIgnoreCase))
                             {
@@ -226,10 +227,10 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                         finally
                         {
                             // Runs even after continue, which is why the comment and property
-                            // branches clear the flag first.
+                            // branches clear the flag first; every line read counts for lineNumber.
+                            lineNumber++;
                             if (isRowProcessed)
                             {
-                                lineNumber++;
                                 rowsProcessed++;
                                 OnRowCompleted(rowsProcessed, rowsSkipped, rowsWithErrors);
                             }
@@ -242,6 +243,16 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                 // If the abort came before the log was opened, log is null here and this line
                 // throws.
                 log.WriteLine(FormatLogEntry("Member import canceled."));
+            }
+            catch (Exception ex)
+            {
+                // An input or log file that cannot be opened ends the import as one error, not the
+                // process.
+                if (log != null)
+                {
+                    log.WriteLine(FormatLogEntry("Unexpected exception occurred; {0}", ex.Message));
+                }
+                rowsWithErrors++;
             }
             finally
             {
@@ -394,7 +405,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
         }
 
-        private void UpdateMember(CsvDataRow row, StreamWriter log, ref int errors)
+        private void UpdateMember(CsvDataRow row, StreamWriter log, ref int skipped, ref int errors)
         {
             String membername = GetCredentialProperty(row, "Membername");
             try
@@ -404,7 +415,6 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                 log.WriteLine(FormatLogEntry("Successfully updated profile properties for member {0}", membername));
 
                 //Provision the Offers (Services)
-                int skipped = 0;
                 ProvisionOffer(row, false, log, ref skipped, ref errors);
             }
             catch (SoapException se)

@@ -52,11 +52,11 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             else
             {
                 string caption = "Finished Member Import";
-                // Placeholder order: {0} added, {1} skipped, {2} errors, {3} log path, matching
+                // Placeholder order: {0} processed, {1} skipped, {2} errors, {3} log path, matching
                 // the string.Format arguments.
                 string text = "Finished importing members from CSV file. " +
                     "A complete log file is available at: {3}\r\n\r\n" +
-                    "Total Members Added:\t{0}\r\n" +
+                    "Total Rows Processed:\t{0}\r\n" +
                     "Total Members Skipped:\t{1}\r\n" +
                     "Total Errors:\t\t{2}";
                 text = string.Format(text, e.Total.ToString(), e.Skipped.ToString(), e.Errors.ToString(), e.LogPath);

@@ -48,7 +48,11 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 		public bool IsImport
 		{
 			get { return isImport; }
-			set { isImport = value; }
+			set
+			{
+				isImport = value;
+				importOrEvict.Text = value ? "&Import Member" : "&Evict Member";
+			}
 		}
 
 		protected override void Dispose( bool disposing )

@@ -148,7 +148,6 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                 case TaskAction.ImportMember:
                 case TaskAction.EvictMember:
                     importOrEvictUser.IsImport = action == TaskAction.ImportMember;
-                    importOrEvictUser.ImportOrEvict.Text = importOrEvictUser.IsImport ? "&Import Member" : "&Evict Member";
                     ShowTask(importOrEvictUser);
                     break;
                 case TaskAction.ExportMemberList:

@@ -614,6 +614,8 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 
 			try
 			{
+			try
+			{
 				//call with dummy user
 				manageDomain.SetMemberEmailAccess(user, true);
 			}
@@ -673,6 +675,13 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 			{
 				ExceptionDetail info = new ExceptionDetail(e);
                 EnableMenuItem(this.menu.Items[4], !info.IsError(DomainError.InvalidOffer));
+			}
+			}
+			catch (Exception e)
+			{
+				// A failure that is no SOAP fault, such as an unreachable service, ends the probes
+				// and is reported instead of ending the application.
+				OnThreadException(this, new ThreadExceptionEventArgs(new ExceptionDetail(e)));
 			}
 		}
 
@@ -735,7 +744,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 						{
 							// An InvalidOffer fault is taken to mean the member has no such offer,
 							// so it is skipped silently and not listed as an error.
-							if (info.ErrorEnum.Equals("InvalidOffer", StringComparison.InvariantCultureIgnoreCase) == false)
+							if (String.Equals(info.ErrorEnum, "InvalidOffer", StringComparison.InvariantCultureIgnoreCase) == false)
 							{
 								this.AddItemToListBox(String.Format("Error checking for offer {0}; {1}", offersToCheck[i], info.ErrorEnum));
 							}

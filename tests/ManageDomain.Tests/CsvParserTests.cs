@@ -29,19 +29,26 @@ namespace ManageDomain.Tests
         /// <summary>
         /// Imports the lines as ImportForm does, and gives the totals and the log's text.
         /// </summary>
-        FileCompletedEventArgs Import(string[] lines, out string log)
+        FileCompletedEventArgs Import(string[] lines, out string log, CsvParser parser = null)
         {
             string path = Path.Combine(folder, "members.csv");
             File.WriteAllLines(path, lines);
+            FileCompletedEventArgs result = Run(parser ?? new CsvParser(service), path);
+            log = File.ReadAllText(result.LogPath);
+            return result;
+        }
+
+        static FileCompletedEventArgs Run(CsvParser parser, string path)
+        {
             FileCompletedEventArgs result = null;
             ManualResetEvent done = new ManualResetEvent(false);
-            CsvParser parser = new CsvParser(service);
-            parser.FileCompleted += (sender, e) => { result = e; done.Set(); };
+            EventHandler<FileCompletedEventArgs> completed = (sender, e) => { result = e; done.Set(); };
+            parser.FileCompleted += completed;
 
             parser.ParseFile(path);
 
             Assert.True(done.WaitOne(15000), "the import did not finish");
-            log = File.ReadAllText(result.LogPath);
+            parser.FileCompleted -= completed;
             return result;
         }
 
@@ -74,7 +81,7 @@ namespace ManageDomain.Tests
             Assert.Contains("Successfully added member ann@contoso.example", log);
             Assert.Contains("Successfully provisioned offer(s) MailPlus for member ann@contoso.example", log);
             Assert.Contains("Skipping alice@contoso.example; member already exists.", log);
-            Assert.Contains("Unable to parse column ResetPassword at line 4; boolean values True or False are expected.", log);
+            Assert.Contains("Unable to parse column ResetPassword at line 6; boolean values True or False are expected.", log);
             Assert.Contains("Successfully updated profile properties for member bob@contoso.example", log);
             Assert.Contains("Successfully deleted member carol@contoso.example", log);
             Assert.Contains("Skipping nobody@contoso.example; member does not exist.", log);
@@ -91,7 +98,7 @@ namespace ManageDomain.Tests
         }
 
         [Fact]
-        public void LogNameBlankOffersInvalidActionsAndEmptyFiles()
+        public void LogNameBlankOffersInvalidActionsAndMissingOrEmptyFiles()
         {
             string log;
             FileCompletedEventArgs totals = Import(new[]
@@ -111,6 +118,29 @@ namespace ManageDomain.Tests
             totals = Import(new string[0], out log);
             Assert.Equal(0, totals.Total);
             Assert.Contains("Total Rows Processed:\t0", log);
+
+            totals = Run(new CsvParser(service), Path.Combine(folder, "missing.csv"));
+            Assert.Equal(0, totals.Total);
+            Assert.Equal(1, totals.Errors);
+        }
+
+        [Fact]
+        public void AParserRunAgainForgetsTheLastFilesGlobalProperties()
+        {
+            string[] lines =
+            {
+                "Action, Membername",
+                "Offers=MailPremium",
+                "ProvisionOffer, dave@contoso.example",
+            };
+            CsvParser parser = new CsvParser(service);
+            string log;
+            Import(lines, out log, parser);
+
+            FileCompletedEventArgs totals = Import(lines, out log, parser);
+
+            Assert.Equal(0, totals.Errors);
+            Assert.Contains("Skipping dave@contoso.example; member is already provisioned with offer MailPremium", log);
         }
     }
 }

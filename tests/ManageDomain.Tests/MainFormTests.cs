@@ -48,6 +48,19 @@ namespace ManageDomain.Tests
         }
 
         [Fact]
+        public void ApiDiscoveryReportsAServiceGoneAfterSignIn()
+        {
+            form.SignIn();
+            standIn.Dispose();
+
+            form.Find<ComboBox>("domains").SelectedIndex = 1;
+
+            Ui.Until(() => form.Messages.Count > 0, "the error message");
+            Ui.Settle();
+            Assert.Contains("Connection refused", form.Messages.Single());
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheSignInError()
         {
             form.SignIn(StandIn.Admin, "wrong");
