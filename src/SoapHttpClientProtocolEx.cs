@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading;
 using System.Web.Services.Protocols;
 using System.Xml;
 
@@ -10,13 +11,14 @@ namespace Ixronor.Domains.Sdk.ManageDomain
     /// <summary>
     /// A SOAP client protocol that records each exchange: the HTTP request it builds, the SOAP XML
     /// it sends, the HTTP response and the SOAP XML it receives, for a fault as for a result. Each
-    /// call starts a new record, so the members describe the last call.
+    /// call starts a new record of its own thread, so the members describe the last call that the
+    /// reading thread made, while workers call at once.
     /// </summary>
     public class SoapHttpClientProtocolEx : SoapHttpClientProtocol
     {
-        private MemoryStream requestCopy;
-        private HttpWebResponse lastHttpResponse;
-        private string soapResponseXml;
+        private readonly ThreadLocal<MemoryStream> requestCopy = new ThreadLocal<MemoryStream>();
+        private readonly ThreadLocal<HttpWebResponse> lastHttpResponse = new ThreadLocal<HttpWebResponse>();
+        private readonly ThreadLocal<string> soapResponseXml = new ThreadLocal<string>();
 
         /// <summary>
         /// Raised with every HttpWebRequest the proxy makes, before anything is sent.
@@ -28,7 +30,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         /// </summary>
         public string soapRequestXml
         {
-            get { return requestCopy == null ? null : Encoding.UTF8.GetString(requestCopy.ToArray()); }
+            get { return requestCopy.Value == null ? null : Encoding.UTF8.GetString(requestCopy.Value.ToArray()); }
         }
 
         /// <summary>
@@ -36,7 +38,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         /// </summary>
         public string SoapResponseXml
         {
-            get { return soapResponseXml; }
+            get { return soapResponseXml.Value; }
         }
 
         /// <summary>
@@ -44,14 +46,14 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         /// </summary>
         public HttpWebResponse LastHttpResponse
         {
-            get { return lastHttpResponse; }
+            get { return lastHttpResponse.Value; }
         }
 
         protected override WebRequest GetWebRequest(Uri uri)
         {
-            requestCopy = null;
-            lastHttpResponse = null;
-            soapResponseXml = null;
+            requestCopy.Value = null;
+            lastHttpResponse.Value = null;
+            soapResponseXml.Value = null;
 
             WebRequest request = base.GetWebRequest(uri);
             HttpWebRequest httpRequest = request as HttpWebRequest;
@@ -65,15 +67,15 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         protected override WebResponse GetWebResponse(WebRequest request)
         {
             WebResponse response = base.GetWebResponse(request);
-            lastHttpResponse = response as HttpWebResponse;
+            lastHttpResponse.Value = response as HttpWebResponse;
             return response;
         }
 
         protected override XmlWriter GetWriterForMessage(SoapClientMessage message, int bufferSize)
         {
-            requestCopy = new MemoryStream();
+            requestCopy.Value = new MemoryStream();
             Encoding encoding = RequestEncoding != null ? RequestEncoding : new UTF8Encoding(false);
-            return new XmlTextWriter(new RecordingStream(message.Stream, requestCopy), encoding);
+            return new XmlTextWriter(new RecordingStream(message.Stream, requestCopy.Value), encoding);
         }
 
         protected override XmlReader GetReaderForMessage(SoapClientMessage message, int bufferSize)
@@ -81,7 +83,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             MemoryStream copy = new MemoryStream();
             message.Stream.CopyTo(copy);
             copy.Position = 0;
-            soapResponseXml = new StreamReader(copy, Encoding.UTF8, true).ReadToEnd();
+            soapResponseXml.Value = new StreamReader(copy, Encoding.UTF8, true).ReadToEnd();
 
             copy.Position = 0;
             XmlTextReader reader = new XmlTextReader(copy);
