@@ -223,7 +223,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             {
                 // The event is raised in finally so listeners see the exchange whether the call
                 // succeeds or throws. lastRequest is captured by the ModifyWebRequest hook.
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -252,7 +252,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -283,7 +283,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -338,7 +338,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
 
@@ -364,7 +364,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -386,7 +386,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -408,7 +408,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -431,7 +431,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -454,7 +454,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -479,7 +479,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -502,7 +502,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -525,7 +525,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -548,7 +548,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -573,7 +573,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -597,7 +597,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -620,7 +620,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -642,7 +642,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -668,7 +668,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -692,7 +692,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -715,7 +715,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml,
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml,
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -741,7 +741,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml,
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml,
                    webService.LastHttpResponse, webService.SoapResponseXml);
             }
         }
@@ -922,7 +922,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
            
@@ -933,7 +933,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
 
@@ -960,7 +960,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             }
             finally
             {
-                OnSoapApiCalled(lastRequest, webService.soapRequestXml, 
+                OnSoapApiCalled(lastRequest, webService.SoapRequestXml, 
                     webService.LastHttpResponse, webService.SoapResponseXml);
             }
 

@@ -28,7 +28,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
         /// <summary>
         /// The SOAP request XML of the last call, or null before it was written.
         /// </summary>
-        public string soapRequestXml
+        public string SoapRequestXml
         {
             get { return requestCopy.Value == null ? null : Encoding.UTF8.GetString(requestCopy.Value.ToArray()); }
         }
