@@ -134,7 +134,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
             {
                 // The input is opened with FileShare.Read so it can still be read elsewhere during
                 // the import.
-                using (StreamReader einput = new StreamReader(new FileStream(
+                using (StreamReader input = new StreamReader(new FileStream(
                     filePath, FileMode.Open, FileAccess.Read, FileShare.Read)))
                 {
                     log = new StreamWriter(new FileStream(ResultLogPath, FileMode.Create,
@@ -144,11 +144,11 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                     log.AutoFlush = true;
                     // Starts at 2 because the first line read is the header.
                     int lineNumber = 2;
-                    String rowdata = einput.ReadLine();
+                    String rowdata = input.ReadLine();
                     // An empty file, with no header line, and an input with only a header row both
                     // skip the loop and log zero totals.
                     String[] header = rowdata == null ? null : CsvDataRow.ParseHeaderRow(rowdata);
-                    while (!einput.EndOfStream)
+                    while (!input.EndOfStream)
                     {
                         try
                         {
@@ -163,7 +163,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                                 Thread.CurrentThread.Abort();
                                 return;
                             }
-                            rowdata = einput.ReadLine();
+                            rowdata = input.ReadLine();
                             //skip comments and empty lines
                             if (rowdata.StartsWith(";") || String.IsNullOrEmpty(rowdata))
                             {
