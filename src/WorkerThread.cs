@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Configuration;
-using Ixronor.Domains.Sdk.ManageDomain;
 
 namespace Ixronor.Domains.Sdk.ManageDomain
 {
@@ -274,7 +273,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                     {
                         // percent counts attempts, not deletions, so it reaches complete after the
                         // last row. For example, with 4 rows the events report 25, 50, 75 and 100.
-                        this.OnPercentComplete(this, new PercentCompleteEventArgs((double)percent++ / (double)complete * 100, hasErrors));
+                        this.OnPercentComplete(this, new PercentCompleteEventArgs((double)percent++ / complete * 100, hasErrors));
                     }
                 }
 
@@ -367,12 +366,10 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 						double transformedPercent = (((double)(100 - percent)) / 100);
 
 						//write entries to CSV file
-                        string tempStr = "";
                         string netId = "";
 						for (int i = 0; i < members.Length; i++)
 						{
                             outputStr = "";
-                            tempStr = members[i];
                             netId = "";
                             // This writes one Add row per member with the name as the only value.
                             // Password, ResetPassword set to false, and the name and language
@@ -382,7 +379,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                             {
                                 // This is one extra service call per member, so exporting with
                                 // NetID costs a round trip for every row.
-                                netId = manageDomain.MemberNameToNetId(tempStr);
+                                netId = manageDomain.MemberNameToNetId(members[i]);
                                 outputStr = outputStr + "," + netId;
                             }
 							writer.WriteLine(outputStr);
@@ -435,7 +432,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 				//call API to enumerate domains
                 DomainInfo[] domains = manageDomain.EnumerateDomains();
 
-				//sort the returned domains by state
+				//sort the returned domains by name
                 Array.Sort(domains, new DomainStateComparer());
 
 				// With percent at 0 this is 1. For example, 4 domains report 25, 50, 75 and 100.
@@ -502,7 +499,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
                 
 				// The message prefix is set before the service call, so a failure keeps the
 				// context of the action that was attempted.
-				string str = string.Empty;    //error string
+				string errorPrefix = string.Empty;
 
 				try
 				{
@@ -512,15 +509,15 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 						case BulkAction.EmailAccess:
 							// BulkAction.None matches no case, so the row is cleared of errors
 							// without any service call.
-							str = String.Format("Error in setting Email Access to [{0}] for user {1}: Reason: \r\n", value, user);
+							errorPrefix = String.Format("Error in setting Email Access to [{0}] for user {1}: Reason: \r\n", value, user);
 							manageDomain.SetMemberEmailAccess(user, value);
 							break;
 						case BulkAction.ProvisionOffer:
-							str = String.Format("Error in Provisioning Offer [{0}] for user {1}: Reason: \r\n", offer, user);
+							errorPrefix = String.Format("Error in Provisioning Offer [{0}] for user {1}: Reason: \r\n", offer, user);
 							manageDomain.ProvisionOffer(user, offer);
 							break;
 						case BulkAction.DeprovisionOffer:
-							str = String.Format("Error in Deprovisioning Offer [{0}] for user {1}: Reason: \r\n", offer, user);
+							errorPrefix = String.Format("Error in Deprovisioning Offer [{0}] for user {1}: Reason: \r\n", offer, user);
 							manageDomain.DeprovisionOffer(user, offer);
 							break;
 					}
@@ -544,16 +541,15 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 					switch (errorCode)
 					{
 						case 9005:
-                            string error2 = info.Message;                            
                             // The message carries an escaped inner ErrorMessage element. Twenty is
                             // the length of that opening marker, so start points just past it.
-                            int start = error2.IndexOf("&lt;ErrorMessage&gt;");
-                            int last = error2.Length ;
-                            if (start >= 0) { start = start + 20; last = error2.IndexOf("&lt;/ErrorMessage&gt;", start); }
+                            int start = error.IndexOf("&lt;ErrorMessage&gt;");
+                            int last = error.Length ;
+                            if (start >= 0) { start = start + 20; last = error.IndexOf("&lt;/ErrorMessage&gt;", start); }
                             // If the closing marker is missing, IndexOf returns -1, which is less
                             // than start, so the "details unknown" text is used.
                             if (last > start && start != -1)
-                                error = "Subscription Services Error: " + error2.Substring(start, last - start);
+                                error = "Subscription Services Error: " + error.Substring(start, last - start);
                             else
                                 error = "Subscription Services Error. (details unknown)";
                             if (error.Contains("Cannot exceed max ownership for the offering"))
@@ -575,7 +571,7 @@ namespace Ixronor.Domains.Sdk.ManageDomain
 
 					// errorStr is overwritten for each failing row, so the exception raised at the
 					// end carries only the last error. The full per-row messages stay in the grid.
-					errorStr = str + error;
+					errorStr = errorPrefix + error;
 
 					//update the current row
 					UpdateDataGridViewErrorText(item, errorStr);
